@@ -157,10 +157,12 @@ public class Battle : MonoBehaviour {
             if (winner == 0) 
             {
                 container2.ChangeAnimation("death");
+                container2.delayDeath();
             }
             else 
             {
                 container1.ChangeAnimation("death");                
+                container1.delayDeath();
             }
 
 
