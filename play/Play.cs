@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Play
 {
-    public const int FramesPerSecond = 30;
+    private const int FramesPerSecond = 30;
     private static readonly Dictionary<Button, string> clicks = new Dictionary<Button, string>();
     private static List<GameObject> level;
     private static Game game;
@@ -53,20 +53,26 @@ public static class Play
         }
     }
 
+    // runs frames until the condition holds, for at most 600 s of game time
+    public static bool RunUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 600 * FramesPerSecond && !condition(); i++)
+        {
+            Run(1f / FramesPerSecond);
+        }
+        return condition();
+    }
+
     // "Handler argument": clicks the level's button that carries them once it can be clicked;
     // for SetPlayers the words after it are typed into the two name fields first
     public static bool Click(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string click = words[0] == "SetPlayers" ? words[0] : string.Join(" ", words);
-        for (int i = 0; !clicks.Any(button => button.Value == click && Visible(button.Key.transform) && button.Key.interactable); i++)
+        if (!RunUntil(() => clicks.Any(button => button.Value == click && Visible(button.Key.transform) && button.Key.interactable)))
         {
-            if (i >= 600 * FramesPerSecond)
-            {
-                Console.WriteLine("cannot click: " + line);
-                return false;
-            }
-            Run(1f / FramesPerSecond);
+            Console.WriteLine("cannot click: " + line);
+            return false;
         }
         if (words[0] == "SetPlayers")
         {

@@ -53,16 +53,6 @@ public class JobTests
         return GameObject.Find(image).GetComponent<Image>().sprite.name;
     }
 
-    // runs frames until the condition holds, for at most 600 s of game time
-    private static void RunUntil(Func<bool> condition)
-    {
-        for (int i = 0; i < 600 * Play.FramesPerSecond && !condition(); i++)
-        {
-            Play.Run(1f / Play.FramesPerSecond);
-        }
-        Assert.True(condition());
-    }
-
     [Fact]
     public void MenuStartsTheGameAndExitQuits()
     {
@@ -170,7 +160,7 @@ public class JobTests
         Play.Load("battleScreen");
         Assert.Equal(Parts(Active(0)), Parts(0));
         Assert.Equal(Parts(Active(1)), Parts(1));
-        RunUntil(() => Active(0).GetIsDead() || Active(1).GetIsDead());
+        Assert.True(Play.RunUntil(() => Active(0).GetIsDead() || Active(1).GetIsDead()));
         int loser = Active(0).GetIsDead() ? 0 : 1;
         Play.Run(3);
         Assert.True(GameObject.Find("selectOverlay" + loser).GetComponent<Canvas>().enabled);
@@ -180,7 +170,7 @@ public class JobTests
         Assert.Equal(2, GameMaster.players[loser].GetActiveMonster());
         Assert.Equal(Parts(Active(loser)), Parts(loser));
         int health = Active(0).GetHealth() + Active(1).GetHealth();
-        RunUntil(() => Active(0).GetHealth() + Active(1).GetHealth() != health);
+        Assert.True(Play.RunUntil(() => Active(0).GetHealth() + Active(1).GetHealth() != health));
     }
 
     [Fact]
@@ -194,7 +184,7 @@ public class JobTests
             player.SetActiveMonster(2);
         }
         Play.Load("battleScreen");
-        RunUntil(() => Application.loadedLevelName == "endScreen");
+        Assert.True(Play.RunUntil(() => Application.loadedLevelName == "endScreen"));
         var winner = GameMaster.players.Single(player => player.GetDeadMonsters() < 3);
         Assert.Equal(winner.GetName() + " has won!", GameObject.Find("Canvas/Titel").GetComponent<Text>().text);
     }
