@@ -62,7 +62,7 @@ public class Battle : MonoBehaviour {
                 else
                 {
                     Debug.Log(GameMaster.players[battle.attacker].GetName() + " has killed one of the opponent's monster. " + GameMaster.players[battle.attackedOne].GetName()+", choose another monster!");
-                    oneIsDead = false;
+                    battle.oneIsDead = false;
                     Invoke("delayedOverlay", 2f);
                 }
             }
