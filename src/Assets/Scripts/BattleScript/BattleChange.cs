@@ -22,8 +22,7 @@ public class BattleChange : MonoBehaviour
         {
             Debug.Log("geht");
             amount++;
-            bool index = m.GetIsDead();
-            if (index == true)
+            if (m.GetIsDead())
             {
                 string buttonName = "selectOverlay" + player;
                 buttonName = buttonName + "/" + panel + amount;
