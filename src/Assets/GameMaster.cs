@@ -47,7 +47,7 @@ public static class GameMaster
     public static void createPortrait()
     {
         //Get the 4 portraits for the monster elements
-        Sprite protrait_water = Resources.Load<Sprite>("PortraitWater");
+        Sprite portrait_water = Resources.Load<Sprite>("PortraitWater");
         Sprite portrait_air = Resources.Load<Sprite>("PortraitAir");
         Sprite portrait_earth = Resources.Load<Sprite>("PortraitStone");
         Sprite portrait_fire = Resources.Load<Sprite>("PortraitFire");
@@ -80,7 +80,7 @@ public static class GameMaster
 				GameObject.Find ("pd" + i).GetComponent<Image> ().sprite = portrait_air;
 				break;
 			case "WATER":
-				GameObject.Find ("pd" + i).GetComponent<Image> ().sprite = protrait_water;
+				GameObject.Find ("pd" + i).GetComponent<Image> ().sprite = portrait_water;
 				break;
 			}
 			Debug.Log("CASE " + me [0].ToString ());
